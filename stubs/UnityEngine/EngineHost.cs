@@ -15,6 +15,7 @@ namespace UnityEngine
 		private static bool s_TouchWanted;
 		private static bool s_TouchDown;
 		private static Vector2 s_TouchPosition;
+		private static Vector2 s_LastPosition;
 		private static readonly HashSet<KeyCode> s_KeysPending = new HashSet<KeyCode>();
 
 		//-------------------------------------------------
@@ -138,11 +139,12 @@ namespace UnityEngine
 			s_KeysPending.Clear();
 
 			Touch touch = new Touch();
-			touch.position = s_TouchPosition;
+			touch.position = s_TouchWanted ? s_TouchPosition : s_LastPosition;
 			if (s_TouchWanted)
 			{
-				touch.phase = !s_TouchDown ? TouchPhase.Began : TouchPhase.Stationary;
+				touch.phase = !s_TouchDown ? TouchPhase.Began : (touch.position != s_LastPosition) ? TouchPhase.Moved : TouchPhase.Stationary;
 				s_TouchDown = true;
+				s_LastPosition = touch.position;
 				Input.s_Touches = new Touch[] { touch };
 			}
 			else if (s_TouchDown)
