@@ -186,7 +186,7 @@ public static class InventoryExample
 		for (int i = 0; i < s_Points.Count; ++i)
 		{
 			Transform t = s_Points[i].transform;
-			sb.Append(' ').Append(s_Points[i].slot).Append('=').Append((t.childCount > 0) ? t.GetChild(0).name : "-");
+			sb.Append(' ').Append(s_Points[i].slot).Append('=').Append((t.GetChildCount() > 0) ? t.GetChild(0).name : "-");
 		}
 		sb.Append(" | storage");
 		for (int i = 0; i < s_Storage.maxItemCount; ++i)

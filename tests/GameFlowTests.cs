@@ -82,6 +82,9 @@ public class GameFlowTests
 			play.Run("frames 1");
 			Assert.Equal(0, play.Game.GetCoin);
 			Assert.True(player.transform.FindChild("MutekiEffect").gameObject.activeSelf);
+			float y = player.transform.position.y;
+			play.Run("frames 1");
+			Assert.Equal(player.UltimateSpeed / 60.0f, player.transform.position.y - y, 2);
 
 			// A crush tile under the runner does not stop it.
 			GameObject crush = Object.Instantiate(Resources.Load("Prefabs/Map/Maptip/Maptip_01", typeof(GameObject))) as GameObject;

@@ -23,4 +23,16 @@ public class MapTests
 			Assert.InRange(drawn[1] / (double)drawn[2], 1.4, 1.95);
 		}
 	}
+
+	[Fact]
+	public void ClassNameIsTheFirstWhoseDistanceIsReachedOrTheLast()
+	{
+		using (Play play = new Play())
+		{
+			// ClassList: 100, 300, 600, 1000, 2000.
+			Assert.Equal("Beginner", play.Game.GetClassList(100));
+			Assert.Equal("Climber", play.Game.GetClassList(101));
+			Assert.Equal("Legend", play.Game.GetClassList(99999));
+		}
+	}
 }

@@ -56,7 +56,6 @@ public class InvGameItem
 		Legendary,
 	}
 
-	int				m_ID;
 	InvBaseItem		m_BaseItem;
 
 	public Quality	quality = Quality.Sturdy;
@@ -64,11 +63,9 @@ public class InvGameItem
 
 	public InvGameItem(int id, InvBaseItem baseItem)
 	{
-		m_ID = id;
 		m_BaseItem = baseItem;
 	}
 
-	public int id { get { return m_ID; } }
 	public InvBaseItem baseItem { get { return m_BaseItem; } }
 
 	/// <summary>
@@ -183,7 +180,7 @@ public class InvEquipment : MonoBehaviour
 		InvAttachmentPoint point = t.GetComponent<InvAttachmentPoint>();
 		if (point != null && point.slot == slot) return point;
 
-		for (int i = 0; i < t.childCount; ++i)
+		for (int i = 0; i < t.GetChildCount(); ++i)
 		{
 			point = FindPoint(t.GetChild(i), slot);
 			if (point != null) return point;

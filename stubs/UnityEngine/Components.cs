@@ -25,7 +25,7 @@ namespace UnityEngine
 				foreach (Object obj in FindObjectsOfType(typeof(Camera)))
 				{
 					Camera cam = (Camera)obj;
-					if (cam.enabled && cam.tag == "MainCamera")
+					if (cam.enabled && cam.gameObject.tag == "MainCamera")
 					{
 						return cam;
 					}
@@ -34,15 +34,13 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera main { get { return mainCamera; } }
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			float unit = 2.0f * orthographicSize / Screen.height;
 			Vector3 origin = transform.position;
 			origin.x += (position.x - Screen.width / 2.0f) * unit;
 			origin.y += (position.y - Screen.height / 2.0f) * unit;
-			return new Ray(origin, Vector3.forward);
+			return new Ray(origin, new Vector3(0, 0, 1));
 		}
 	}
 
@@ -104,8 +102,6 @@ namespace UnityEngine
 				{
 					best = enter;
 					hitInfo.collider = col;
-					hitInfo.distance = enter;
-					hitInfo.point = ray.origin + ray.direction * enter;
 				}
 			}
 			return hitInfo.collider != null;

@@ -33,12 +33,10 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; this.z = 0; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -76,8 +74,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
 	}
 
 	//---------------------------------------------------------------
@@ -122,11 +118,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return (max <= min) ? min : s_Random.Next(min, max);
-		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)s_Random.NextDouble() * (max - min);
 		}
 	}
 }

@@ -130,10 +130,6 @@ namespace UnityEngine
 		public bool isStatic;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -143,7 +139,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
 		public bool activeInHierarchy
@@ -162,7 +157,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		/// <summary>
 		/// Turning an object on wakes the components below it that have not woken yet.
@@ -241,16 +235,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
 		/// <summary>
 		/// Finds an active object by name, or by a path such as "Game/Set/Player".
 		/// </summary>
@@ -314,14 +298,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return m_GameObject.GetComponent<T>(); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component

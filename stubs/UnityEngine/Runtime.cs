@@ -53,12 +53,10 @@ namespace UnityEngine
 		Moved,
 		Stationary,
 		Ended,
-		Canceled,
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -91,7 +89,6 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static void Log(object message) { Console.Error.WriteLine(message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }

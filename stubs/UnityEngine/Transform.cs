@@ -51,8 +51,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return m_Children.Count; } }
-
 		public int GetChildCount()
 		{
 			return m_Children.Count;
@@ -87,11 +85,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public Transform Find(string path)
-		{
-			return FindChild(path);
 		}
 	}
 }
