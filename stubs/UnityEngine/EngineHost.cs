@@ -76,7 +76,7 @@ namespace UnityEngine
 			RunMessage(all, "Update");
 			foreach (Coroutine co in s_Coroutines.ToArray())
 			{
-				if (co.m_Frame < Time.frameCount && (!IsRunning(co.m_Owner) || !Step(co)))
+				if (co.m_Frame < Time.frameCount && (co.m_Owner.m_Destroyed || !co.m_Owner.gameObject.activeInHierarchy || !Step(co)))
 				{
 					s_Coroutines.Remove(co);
 				}
