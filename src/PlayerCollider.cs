@@ -93,8 +93,8 @@ public class PlayerCollider : MonoBehaviour
 			arrangeBase	= go.GetComponent<ArrangeBase>();
 			if( arrangeBase != null )
 			{
-				// Coins are not collected while the player is invincible.
-				if( arrangeBase.GetVisible() && !m_Player.IsUltimate() )
+				// Coins are collected whether or not the player is invincible.
+				if( arrangeBase.GetVisible() )
 				{
 					m_GameController.ApplyCoin(arrangeBase.transform.parent, arrangeBase.transform.position);
 					arrangeBase.ActiveAnimation(Vector3.zero, false);

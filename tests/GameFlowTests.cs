@@ -100,7 +100,8 @@ public class GameFlowTests
 				return !player.IsUltimate();
 			});
 			Assert.True(blinked && player.renderer.enabled);
-			Assert.Equal(0, play.Game.GetCoin);
+			// Coins passed while invincible are collected.
+			Assert.True(play.Game.GetCoin > 0);
 			Assert.False(player.transform.FindChild("MutekiEffect").gameObject.activeSelf);
 		}
 	}
