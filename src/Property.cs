@@ -9,8 +9,8 @@ public static class	Property
 	public static bool		enBinary			= true;
 	public static string	enIdentifier		= "com.example.runner";
 
-    public static string DEVELOPMENT_API_URL = "http://stg.api.example/";
-    public static string PRODUCTION_API_URL = "http://api.example/";
+    public static string DEVELOPMENT_API_URL = "https://stg.api.example/";
+    public static string PRODUCTION_API_URL = "https://api.example/";
     public static string SAVE_VERSION = "10011";
 	public static bool release = true;
 	public static SystemLanguage language = SystemLanguage.English;			// 動いてる端末の使用言語
