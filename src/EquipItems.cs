@@ -30,7 +30,7 @@ public class EquipItems : MonoBehaviour
 				{
 					InvGameItem item = new InvGameItem(id, baseItem);
 					// Integer Random.Range excludes the upper bound, so quality is 0 to 11.
-					item.quality = (InvGameItem.Quality)Random.Range((int)0, badItemChance);
+					item.quality = (InvGameItem.Quality)Random.Range(0, badItemChance);
 					item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 					eq.Equip(item);
 				}

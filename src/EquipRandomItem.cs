@@ -28,7 +28,7 @@ public class EquipRandomItem : MonoBehaviour
 		InvGameItem item = new InvGameItem(index, baseItem);
 
 		// Most items will be white, some can be of higher quality
-		item.quality = (InvGameItem.Quality)Random.Range((int)0, badItemChance);
+		item.quality = (InvGameItem.Quality)Random.Range(0, badItemChance);
 
 		// Item level determines stat multiplier
 		item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);

@@ -65,7 +65,7 @@ public class Game_State_Result : State< GameController >
 		Owner.GameCount++;
 		Native.TrackPageView("/D/" + distance);
 
-		string value = value = distance + App.UI.GetGameMessage(Message.Game_msg.DISTANCE);
+		string value = distance + App.UI.GetGameMessage(Message.Game_msg.DISTANCE);
 		Owner.Score = distance;
 		App.UI.CreateResult(value, Owner.GetClassList(distance), check);
 		// Saved after all score fields are updated, so one save covers the high score, the

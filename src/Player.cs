@@ -250,7 +250,7 @@ public class Player : MonoBehaviour
 			
 			// Moves sideways at 600 units per second and stops exactly on the target, so there is
 			// no overshoot.
-			m_TraceAdd = (600.0f) * Time.deltaTime;
+			m_TraceAdd = 600.0f * Time.deltaTime;
 			if( transform.position.x <= posX )
 			{
 				pos2.x += m_TraceAdd;
