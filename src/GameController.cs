@@ -760,10 +760,9 @@ public class GameController : GameControllerBase
 		// 同時に作るマップチップカウントの配列作成
 		int maxCount = 0;
 		int sum = 0;
-		int count = 0;
-		// For each of the 60 map offsets this finds the largest number of map chips that any two
-		// maps need together, since at most two maps are placed at once. The pool is sized to that
-		// number. There must be at least two maps.
+		// For each of the 60 tile numbers this finds the largest number of tiles of that number
+		// that any two maps need together, since at most two maps are placed at once. The pool is
+		// sized to that number. There must be at least two maps.
 		for(int i = 0; i < 60; i++)
 		{
 			// This seeds the maximum with the pair of map 0 and map 1, and the loop then checks
@@ -774,7 +773,6 @@ public class GameController : GameControllerBase
 				for(int k = j+1; k < m_MapList.Count; k++)
 				{
 					sum = m_MapList[j].GetMaptipCount(i) + m_MapList[k].GetMaptipCount(i);
-					count++;
 					if(maxCount < sum)
 					{
 						maxCount = sum;
@@ -1107,9 +1105,9 @@ public class GameController : GameControllerBase
 		m_MapOffset++;
 		m_MapSetIndex++;
 
-		// After 60 sections the offset wraps to 9, not 0, so sections 0 to 8 are placed only once
-		// per run. The 60 matches the 60 slots filled in Start.
-		if(m_MapOffset >= 60)
+		// After MAP_TABLE_MAX sections the offset wraps to 9, not 0, so sections 0 to 8 are placed
+		// only once per run. The offset picks the weight column in MapList.
+		if(m_MapOffset >= MapList.MAP_TABLE_MAX)
 		{
 			m_MapOffset = 9;
 		}

@@ -657,7 +657,7 @@ public class MapBase : MonoBehaviour
 	public static Vector3 MapPosition( int index )
 	{
 		// Each map is 958.5 units tall, which is 15 tile rows of 63.9.
-		return new Vector3( 0, ( index ) * 958.5f, 0 );
+		return new Vector3( 0, index * MapController.MAP_BLOCK_HEIGHT_LENGTH, 0 );
 	}
 
 	//-----------------------------------------------------
@@ -669,6 +669,6 @@ public class MapBase : MonoBehaviour
 	{
 		// Tiles are 63.9 units wide and centred by half a tile; row y counts down from the top.
 		// For example x=0 gives -255.6 and y=0 gives 894.6.
-		return new Vector3( x * 63.9f - 287.55002f + 31.95f, 958.5f - ( y + 1 ) * 63.9f, z );
+		return new Vector3( x * MapController.BLOCK_WIDTH - 287.55002f + 31.95f, MapController.MAP_BLOCK_HEIGHT_LENGTH - ( y + 1 ) * MapController.BLOCK_HEIGHT, z );
 	}
 }

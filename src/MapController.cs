@@ -92,10 +92,10 @@ public class MapController : MonoBehaviour
 			return -1;
 		}
 		
-		// Weight rows are read only up to column 59; any larger index uses column 59.
-		if( index >= 60 )
+		// Weight rows are read only up to the last column; any larger index uses that column.
+		if( index >= MapList.MAP_TABLE_MAX )
 		{
-			index = 59;
+			index = MapList.MAP_TABLE_MAX - 1;
 		}
 		
 		int[]	per = new int[m_MapList.Param.Length];
@@ -147,7 +147,6 @@ public class MapController : MonoBehaviour
 		GameObject	obj = null;
 		MaptipBase	mapBase = null;
 		int	index = 0;
-		int	c2 = 0;
 		
 		for( int no = 0 ; no < MaptipPrefabs.Count ; no++ )
 		{
@@ -165,7 +164,6 @@ public class MapController : MonoBehaviour
 				mapBase = obj.GetComponent<MaptipBase>();
 				mapBase.SetUse(true);
 				maptipList.Add(mapBase);
-				c2++;
 			}
 			// Dictionary.Add throws if this runs twice, so call it only once per controller.
 			m_MaptipPool.Add(no, maptipList);
